@@ -40,7 +40,6 @@ public static class Program
         Fill(rocket.AddComponent<CollisionHandler>(), ("crashClip", new AudioClip()), ("winClip", new AudioClip()),
             ("explosionParticle", new ParticleSystem()), ("successParticles", new ParticleSystem()));
         obstacle = new GameObject();
-        obstacle.transform.position = new Vector3(5f, 0f, 0f);
         Fill(obstacle.AddComponent<ObstacleOscillator>(), ("movementVector", new Vector3(0f, 3f, 0f)));
         rocket.SendMessage("Start");
         obstacle.SendMessage("Start");
