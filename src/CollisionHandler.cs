@@ -83,7 +83,7 @@ public class CollisionHandler : MonoBehaviour
         // and roll stop during the delay.
         GetComponent<RocketController>().enabled = false;
         yield return new WaitForSeconds(loadingDelay);
-        LoadFirstLevel();
+        ReloadLevel();
     }
 
     IEnumerator SuccessSequence()
@@ -98,7 +98,7 @@ public class CollisionHandler : MonoBehaviour
         LoadNextLevel();
     }
 
-    void LoadFirstLevel()
+    void ReloadLevel()
     {
         // Reloads the active scene by build index, so a crash restarts the current level.
         SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex);
